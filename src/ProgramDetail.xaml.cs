@@ -83,6 +83,7 @@ namespace ProgramInfo
 
                 this.gridFunctionDesc.Children.Clear();
                 this.gridFunctionDesc.RowDefinitions.Clear();
+                this.gridFunctionDesc.ColumnDefinitions.Clear();
 
                 var rows = details.dicDes.Keys.Count;
                 // Each address is cut to its last three hex digits. Example: "0x02000231" gives
