@@ -44,7 +44,7 @@ namespace ProgramInfo
         public void RefreshFunctionDesc(ProgramFile programFile)
         {
 
-            // Any exception below, such as an empty function list making Max throw or a malformed
+            // Any exception below, such as a malformed
             // hex address, hides the whole tab. Cells already added stay in the grid.
             try
             {
@@ -88,7 +88,7 @@ namespace ProgramInfo
                 var rows = details.dicDes.Keys.Count;
                 // Each address is cut to its last three hex digits. Example: "0x02000231" gives
                 // 0x231 = 561, so rows = 561 - 546 + 1 = 16.
-                int maxFunctionAddrOffset = programFile.IniInfo.functions?.Select(s => Convert.ToInt32(s?.Byte?.Substring(Math.Max(s.Byte.Length, 3) - 3) ?? "0", 16)).Max() ?? 544;
+                int maxFunctionAddrOffset = programFile.IniInfo.functions?.Select(s => Convert.ToInt32(s?.Byte?.Substring(Math.Max(s.Byte.Length, 3) - 3) ?? "0", 16)).DefaultIfEmpty(544).Max() ?? 544;
                 //行 = 最大功能地址 - 546(0x222) + 1
                 rows = maxFunctionAddrOffset - 0x222 + 1;
 
@@ -202,7 +202,7 @@ namespace ProgramInfo
             // Add textBlock to border
             System.Windows.Controls.Border functionBorder = new Border()
             {
-                BorderThickness = new Thickness(col == 0 ? 1 : 0, 0, 1, 1),
+                BorderThickness = new Thickness(col == 7 ? 1 : 0, 0, 1, 1),
                 BorderBrush = borderBrush,
                 Padding = new Thickness(10, 0, 0, 0),
                 Child = descText
@@ -362,7 +362,7 @@ namespace ProgramInfo
         private void GetChipVersion(ProgramFile programFile)
         {
             // Exact string match, so the address must be written exactly as "0x02000231".
-            var hw = programFile.IniInfo.functions.FirstOrDefault(t => t.Bit == 5 && t.Byte == "0x02000231");
+            var hw = programFile.IniInfo.functions?.FirstOrDefault(t => t.Bit == 5 && t.Byte == "0x02000231");
             bool v_ver = hw != null && hw.Enable;
             foreach (Nova.SampleFrameWork.Utilities.IniChipInfo chip in programFile.ChipSupports)
             {
