@@ -1,4 +1,3 @@
-using ChipCommon.Helper;
 using ProgramInfo.Entity;
 using System;
 using System.Windows;
