@@ -26,7 +26,7 @@ namespace ProgramInfo
         /// <summary>
         /// Grey used for unsupported bits and for cells with no text.
         /// </summary>
-        private Brush notSupportBrushBrush = new SolidColorBrush(Color.FromRgb(171, 171, 171));
+        private Brush notSupportBrush = new SolidColorBrush(Color.FromRgb(171, 171, 171));
 
 
         public ProgramDetail()
@@ -161,7 +161,7 @@ namespace ProgramInfo
             // Placeholder for the same address and bit, used only to look up a default label. Row
             // 0 gives "0x02000222". The address keeps three hex digits only while 0x222 + row
             // stays below 0x1000.
-            var ns = new Nova.SampleFrameWork.Utilities.Function() {
+            var defaultFunction = new Nova.SampleFrameWork.Utilities.Function() {
                 Byte = "0x02000" + Convert.ToString(0x222 + row, 16),
                 Bit = (byte)(col + 1),
                 NameEn = ""
@@ -169,8 +169,7 @@ namespace ProgramInfo
 
             if (string.IsNullOrEmpty(text))
             {
-                var ss = DetailsOperation.GetLangResource(ns);
-                text = ss;
+                text = DetailsOperation.GetLangResource(defaultFunction);
             }
 
 
@@ -189,18 +188,18 @@ namespace ProgramInfo
             // underscore.
             if (text.StartsWith("_"))
             {
-                descText.Foreground = notSupportBrushBrush;
+                descText.Foreground = notSupportBrush;
                 descText.Text = text.Substring(1);
             }
 
             if (string.IsNullOrEmpty(text))
             {
-                descText.Foreground = notSupportBrushBrush;
+                descText.Foreground = notSupportBrush;
                 descText.Text = string.Empty;
             }
 
             // Add textBlock to border
-            System.Windows.Controls.Border functionBorder = new Border()
+            Border functionBorder = new Border()
             {
                 BorderThickness = new Thickness(col == 7 ? 1 : 0, 0, 1, 1),
                 BorderBrush = borderBrush,
@@ -229,7 +228,6 @@ namespace ProgramInfo
 
         private void Add2Grid(Border b, int rowIndex, int colIndex)
         {
-            // Add2Grid Function
             gridFunctionDesc.Children.Add(b);
 
             Grid.SetColumn(b, colIndex);
@@ -245,11 +243,11 @@ namespace ProgramInfo
             {
                 return;
             }
-            if (_editView != null || _editView?.IsActive == true)
+            if (_editView != null)
             {
                 try
                 {
-                    _editView?.Close();
+                    _editView.Close();
                 }
                 catch
                 {
@@ -288,13 +286,13 @@ namespace ProgramInfo
         {
             ScrollViewer childViewer = null;
             // A FilterDataGrid scrolls through the first ScrollViewer found inside it.
-            if(sender is FilterDataGrid fv)
+            if(sender is FilterDataGrid filterDataGrid)
             {
-                childViewer=FindChild<ScrollViewer>(fv);
+                childViewer=FindChild<ScrollViewer>(filterDataGrid);
             }
-            else if(sender is ScrollViewer svv)
+            else if(sender is ScrollViewer scrollViewer)
             {
-                childViewer=svv;
+                childViewer=scrollViewer;
             }
 
             if(childViewer==null)
@@ -362,15 +360,15 @@ namespace ProgramInfo
         private void GetChipVersion(ProgramFile programFile)
         {
             // Exact string match, so the address must be written exactly as "0x02000231".
-            var hw = programFile.IniInfo.functions?.FirstOrDefault(t => t.Bit == 5 && t.Byte == "0x02000231");
-            bool v_ver = hw != null && hw.Enable;
+            var chipVersionFunction = programFile.IniInfo.functions?.FirstOrDefault(t => t.Bit == 5 && t.Byte == "0x02000231");
+            bool chipVersionEnabled = chipVersionFunction != null && chipVersionFunction.Enable;
             foreach (Nova.SampleFrameWork.Utilities.IniChipInfo chip in programFile.ChipSupports)
             {
                 // Changes the name on the chip object itself, for every chip, including those that
                 // keep their version.
                 chip.ChipName = chip.ChipName.Replace("_ND", "");
                 if (!string.IsNullOrEmpty(chip.ChipVersion)) continue;
-                else if (!v_ver)
+                else if (!chipVersionEnabled)
                 {
                     chip.ChipVersion = "1.0.0";
                     continue;
