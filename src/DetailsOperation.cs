@@ -58,8 +58,7 @@ namespace ProgramInfo
                 ProgarmTypeStr = Value("Type"),
                 ProgarmTypeName = Value("TypeName"),
                 ProgarmDescribe = Value("Describe"),
-                ProgarmTime = Value("Time"),
-                dicDes = programFile.IniInfo.functions.GroupBy(f => f.Byte).ToDictionary(g => g.Key, g => g.ToList())
+                ProgarmTime = Value("Time")
             };
         }
 

@@ -85,12 +85,11 @@ namespace ProgramInfo
                 this.gridFunctionDesc.RowDefinitions.Clear();
                 this.gridFunctionDesc.ColumnDefinitions.Clear();
 
-                var rows = details.dicDes.Keys.Count;
                 // Each address is cut to its last three hex digits. Example: "0x02000231" gives
                 // 0x231 = 561, so rows = 561 - 546 + 1 = 16.
                 int maxFunctionAddrOffset = programFile.IniInfo.functions?.Select(s => Convert.ToInt32(s?.Byte?.Substring(Math.Max(s.Byte.Length, 3) - 3) ?? "0", 16)).DefaultIfEmpty(544).Max() ?? 544;
                 //行 = 最大功能地址 - 546(0x222) + 1
-                rows = maxFunctionAddrOffset - 0x222 + 1;
+                var rows = maxFunctionAddrOffset - 0x222 + 1;
 
                 //列数默认为8
                 var col = 8;

@@ -41,8 +41,6 @@ IC5153=0x5153,1.2.0
             Assert.Equal(3, functions.Count);
             Assert.Equal(("0x02000222", (byte)2, false, "Gamma, low"), (functions[1].Byte, functions[1].Bit, functions[1].Enable, functions[1].NameEn));
             Assert.Equal(("0x02000231", (byte)5, true, ""), (functions[2].Byte, functions[2].Bit, functions[2].Enable, functions[2].NameEn));
-            Assert.Equal(new[] { "0x02000222", "0x02000231" }, details.dicDes.Keys);
-            Assert.Equal(2, details.dicDes["0x02000222"].Count);
             Assert.Equal(("IC2153_ND", "0x2153", null), (file.ChipSupports[0].ChipName, file.ChipSupports[0].ChipCode, file.ChipSupports[0].ChipVersion));
             Assert.Equal(("IC5153", "0x5153", "1.2.0"), (file.ChipSupports[1].ChipName, file.ChipSupports[1].ChipCode, file.ChipSupports[1].ChipVersion));
         }
@@ -58,7 +56,6 @@ IC5153=0x5153,1.2.0
             Assert.Equal("", details.ProgarmVerStr);
             Assert.Empty(file.IniInfo.functions);
             Assert.Empty(file.ChipSupports);
-            Assert.Empty(details.dicDes);
         }
 
         [Fact]

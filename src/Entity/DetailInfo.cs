@@ -1,10 +1,7 @@
-using Nova.SampleFrameWork.Utilities;
-using System.Collections.Generic;
-
 namespace ProgramInfo.Entity
 {
     /// <summary>
-    /// 固件详情: the ini's [Program] section, and its functions grouped by address.
+    /// 固件详情: the ini's [Program] section.
     /// </summary>
     public class DetailInfo
     {
@@ -14,6 +11,5 @@ namespace ProgramInfo.Entity
         public string ProgarmTypeName { get; set; }
         public string ProgarmDescribe { get; set; }
         public string ProgarmTime { get; set; }
-        public Dictionary<string, List<Function>> dicDes { get; set; }
     }
 }
