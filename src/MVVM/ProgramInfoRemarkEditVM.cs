@@ -23,8 +23,7 @@ namespace ProgramInfo.MVVM
                 {
                     _remark= value;
                 }
-                var len = _remark?.Length ?? 0;
-                RemarkLimit = len.ToString();
+                RemarkLimit = (_remark?.Length ?? 0).ToString();
                 RaisePropertyChanged("Remark");
             }
         }
