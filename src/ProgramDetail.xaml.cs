@@ -44,8 +44,8 @@ namespace ProgramInfo
         public void RefreshFunctionDesc(ProgramFile programFile)
         {
 
-            // Any exception below, such as a malformed
-            // hex address, hides the whole tab. Cells already added stay in the grid.
+            // Any exception below, such as a malformed hex address, hides the whole tab. Cells
+            // already added stay in the grid.
             try
             {
                 // File.Exists is false for a null file or path. A missing ini hides the tab and
